@@ -38,8 +38,8 @@ public class AECameraController : MonoBehaviour
 
     void OnPlayableDirectorStopped(PlayableDirector aDirector)
     {
-        // Only a stop while in INIT counts as the end of the start traveling.
-        if (gameplayController.GetCurrentGameState() == AEGameplayController.GameState.INIT)
+        // Only a stop while in CAMERA_TRAVELING counts as the end of the start traveling.
+        if (gameplayController.GetCurrentGameState() == AEGameplayController.GameState.CAMERA_TRAVELING)
         {
             OnCameraInitTravelingEnd();
         }
@@ -58,7 +58,7 @@ public class AECameraController : MonoBehaviour
         if (OnTravelingEndCallback != null)
         {
             OnTravelingEndCallback();
-            // Cleared after the call so a later stop in INIT does not run it again.
+            // Cleared after the call so a later stop in CAMERA_TRAVELING does not run it again.
             OnTravelingEndCallback = null;
         }
     }

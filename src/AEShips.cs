@@ -19,6 +19,7 @@ public class AEShip
     public float fireFreq;
     public bool doubleGun;
     public string secondWeapon;
+    public int price;
     /// <summary>
     /// Ships that are not blocked are granted to every player on load.
     /// </summary>

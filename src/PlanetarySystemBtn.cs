@@ -34,7 +34,7 @@ public class PlanetarySystemBtn : MonoBehaviour
 		AEPassedLevel[] pLevels = AEDataController.SharedInstance.Player.passedLevels;
 		int psIndex = (int) pSystemType;
 		int levelsCount = System.Array.FindAll(levels, s => s.pSystem.Equals(psIndex)).Length;
-		int pLevelsCount = System.Array.FindAll(pLevels, s => s.pSystem.Equals(psIndex)).Length;
+		int pLevelsCount = System.Array.FindAll(pLevels, s => s != null && s.pSystem.Equals(psIndex)).Length;
 		if(tProgress != null) tProgress.text = pLevelsCount + "/" + levelsCount;
 	}
 
