@@ -1,0 +1,41 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>Runs the start command (example/) on typed input, with a fresh save folder unless one is given.</summary>
+static class Start
+{
+    public static string Run(string input, string saves = null, string lang = null, string platform = null, params string[] args)
+    {
+        ProcessStartInfo info = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true
+        };
+        info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+        foreach (string a in args) info.ArgumentList.Add(a);
+        info.Environment["UNITY_PERSISTENT_DATA_PATH"] = saves ?? NewSaves();
+        info.Environment["LANG"] = lang ?? "C.UTF-8";
+        info.Environment["UNITY_PLATFORM"] = platform ?? "";
+        using Process p = Process.Start(info);
+        p.StandardInput.Write(input);
+        p.StandardInput.Close();
+        var err = p.StandardError.ReadToEndAsync();
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        Xunit.Assert.Equal("", err.Result);
+        return output;
+    }
+
+    public static string NewSaves()
+    {
+        return Directory.CreateTempSubdirectory("saves").FullName;
+    }
+
+    /// <summary>From the start to the hangar (boot job), then the given commands.</summary>
+    public static string Hangar(string commands, string saves = null, string lang = null, string platform = null)
+    {
+        return Run("wait 7\n" + commands, saves, lang, platform);
+    }
+}
