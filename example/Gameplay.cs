@@ -191,7 +191,9 @@ static class Prefabs
                 Btn("ResumeBtn", Content(pause), gui.OnResumeBtnClick, "gp_resume");
                 Btn("PauseSettingsBtn", Content(pause), gui.OnSettingsBtnClick, "gp_settings");
                 Btn("PauseMainMenuBtn", Content(pause), gui.OnMainMenuBtnClick, "gp_mainmenu");
-                Set(pause, "settingsPanel", Scenes.SettingsPanel(pause.transform));
+                AESettingsPanel pauseSettings = Scenes.SettingsPanel(pause.transform);
+                pauseSettings.gameObject.SetActive(false);
+                Set(pause, "settingsPanel", pauseSettings);
                 Set(gui, "pausePanel", pause);
 
                 AEGameOverPanel gameOver = Panel<AEGameOverPanel>("GameOverPanel", safe, "gp_gameover");
@@ -256,8 +258,11 @@ static class Gameplay
 
         Transform wave0 = Wave("Wave0", entities, -300f);
         Enemy("Enemy00", wave0, 0f, AEEnemy.EnemyType.ENEMY_00, AEEnemy.FireType.STRAIGHT, 20);
-        Enemy("Enemy01", wave0, -20f, AEEnemy.EnemyType.ENEMY_05, null, 20).gameObject.AddComponent<AESineOscilator>();
+        Set(Enemy("Enemy01", wave0, -20f, AEEnemy.EnemyType.ENEMY_05, null, 20).gameObject.AddComponent<AESineOscilator>(), "axis", new[] { 0, 1, 0 });
         Enemy("Enemy02", wave0, -40f, AEEnemy.EnemyType.ENEMY_13, null, 20);
+        AEEnemy tank = Enemy("Tank", wave0, -100f, AEEnemy.EnemyType.ENEMY_07, AEEnemy.FireType.STRAIGHT, 2000);
+        Set(tank, "damage", 45);
+        Set(tank, "fireFreq", 2f);
         for (int i = 0; i < 3; i++) Gem("Gem" + i, wave0, -55f - 10f * i);
 
         Transform wave1 = Wave("Wave1", entities, -420f);
