@@ -33,6 +33,24 @@ static class Start
         return Directory.CreateTempSubdirectory("saves").FullName;
     }
 
+    /// <summary>A save folder holding a player with these gems, ships owned and tutorial state.</summary>
+    public static string Saves(int gems, bool allShips = false, bool seenTutorial = false)
+    {
+        string dir = NewSaves();
+        string owned = allShips ? "true,true,true" : "true,false,false";
+        string player = "{\"name\":\"pilot\",\"gems\":" + gems + ",\"ownedShips\":[" + owned + "],\"passedLevels\":[null,null,null,null,null,null]}";
+        string prefs = "{\"selectedShip\":0,\"hasSeenTutorial\":" + (seenTutorial ? "true" : "false") + ",\"musicOn\":true,\"soundOn\":true}";
+        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"),
+            "{\"playerInfo\":" + System.Text.Json.JsonSerializer.Serialize(player) + ",\"playerPrefs\":" + System.Text.Json.JsonSerializer.Serialize(prefs) + "}");
+        return dir;
+    }
+
+    /// <summary>The output of the last `show` in the output.</summary>
+    public static string LastShow(string output)
+    {
+        return output.Substring(output.LastIndexOf("scene "));
+    }
+
     /// <summary>From the start to the hangar (boot job), then the given commands.</summary>
     public static string Hangar(string commands, string saves = null, string lang = null, string platform = null)
     {
