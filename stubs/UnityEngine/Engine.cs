@@ -187,6 +187,7 @@ namespace UnityEngine
             Input.BeginFrame();
             foreach (Component c in behaviours.ToList())
                 if (!c.started && Runs(c)) { c.started = true; Send(c, "Start"); }
+            Physics.Step();
             foreach (Component c in behaviours.ToList())
                 if (c.started && Runs(c)) Send(c, "Update");
             RunInvokes();
@@ -195,7 +196,6 @@ namespace UnityEngine
             {
                 try { tick(); } catch (Exception e) { Report("ticker", e); }
             }
-            Physics.Step();
             GUI.BeginFrame();
             foreach (Component c in behaviours.ToList())
                 if (c.started && Runs(c)) Send(c, "OnGUI");
