@@ -80,6 +80,14 @@ public class GameplayTests
         Assert.Contains("PlayerScore: " + score, hangar);
     }
 
+    [Fact]
+    public void OnAPhoneDraggingOnTheLeftSteersAroundTheObstacle()
+    {
+        string drag = "touch 300 768\nwait 0.1\ntouch 300 1100\nwait 0.5\nuntouch\n";
+        string output = Start.Hangar(Level0 + "tap TutorialOkBtn\nwait 23.5\n" + drag + "wait 12\nshow\n", platform: "Android");
+        Assert.Contains("Title: VICTORY", Start.LastShow(output));
+    }
+
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
