@@ -8,16 +8,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Linear,
-        InSine, OutSine, InOutSine,
-        InQuad, OutQuad, InOutQuad,
-        InCubic, OutCubic, InOutCubic,
-        InQuint, OutQuint, InOutQuint,
-        InExpo, OutExpo, InOutExpo,
-        Flash, InFlash, OutFlash, InOutFlash,
-    }
+    public enum Ease { Linear, OutSine, InQuad, OutQuad, OutQuint, InExpo, OutExpo, InOutFlash }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -38,15 +29,13 @@ namespace DG.Tweening
 
         // Length of one loop, delay excluded.
         internal abstract float Duration { get; }
-        internal float FullLength => delay + (loops < 0 ? float.PositiveInfinity : Duration * loops);
+        internal float FullLength => delay + Duration * loops;
 
         // Called once, when the delay has elapsed.
         internal virtual void Begin() { }
 
         // Shows the state at 'position' seconds into one loop (0..Duration).
         internal abstract void Render(float position);
-
-        public void Kill() => killed = true;
 
         // Moves the tween to 'time' seconds after its own start (delay included), firing callbacks on the way.
         internal void Goto(float time)
@@ -60,7 +49,7 @@ namespace DG.Tweening
                 Begin();
                 DOTween.Call(onStart);
             }
-            float p = Math.Max(0f, time - delay);
+            float p = time - delay;
             float d = Duration;
             bool done = d <= 0f || (loops >= 0 && p >= d * loops);
             int loop;
@@ -72,7 +61,7 @@ namespace DG.Tweening
             }
             else
             {
-                loop = float.IsInfinity(d) ? 0 : (int)Math.Floor(p / d);
+                loop = (int)Math.Floor(p / d);
                 local = p - loop * d;
             }
             if (loopType == LoopType.Yoyo && loop % 2 == 1) local = d - local;
@@ -95,7 +84,7 @@ namespace DG.Tweening
         internal Tweener(object target, float duration, Action begin, Action<float> apply)
         {
             this.target = target;
-            this.duration = Math.Max(0f, duration);
+            this.duration = duration;
             this.begin = begin;
             this.apply = apply;
             DOTween.Add(this);
@@ -114,11 +103,10 @@ namespace DG.Tweening
         readonly List<float> offsets = new List<float>();
         float length;
 
-        internal Sequence() { ease = Ease.Linear; DOTween.Add(this); }
+        internal Sequence() { DOTween.Add(this); }
 
         public Sequence Append(Tween t)
         {
-            if (t == null || t.parent != null) return this;
             t.parent = this;
             children.Add(t);
             offsets.Add(length);
@@ -127,14 +115,10 @@ namespace DG.Tweening
         }
 
         internal override float Duration => length;
-        internal IReadOnlyList<Tween> Children => children;
 
         internal override void Render(float position)
         {
-            // Children not reached yet (after a restart or while going back) return to their start, last first;
-            // then the reached ones play in order, so a later child wins on a shared property.
-            for (int i = children.Count - 1; i >= 0; i--)
-                if (offsets[i] > position && children[i].started) children[i].Goto(0f);
+            // The reached children play in order, so a later child wins on a shared property.
             for (int i = 0; i < children.Count; i++)
                 if (offsets[i] <= position) children[i].Goto(position - offsets[i]);
         }
@@ -189,25 +173,10 @@ namespace DG.Tweening
             catch (Exception e) { Console.Error.WriteLine(e); }
         }
 
-        internal static int Kill(object a, object b)
+        internal static void Kill(object a, object b)
         {
-            int count = 0;
-            foreach (Tween t in active) count += Kill(t, a, b);
-            foreach (Tween t in pending) count += Kill(t, a, b);
-            return count;
-        }
-
-        static int Kill(Tween t, object a, object b)
-        {
-            int count = 0;
-            if (!t.killed && t.target != null && (t.target == a || t.target == b))
-            {
-                t.killed = true;
-                count++;
-            }
-            if (t is Sequence s)
-                foreach (Tween child in s.Children) count += Kill(child, a, b);
-            return count;
+            foreach (Tween t in active) if (t.target == a || t.target == b) t.killed = true;
+            foreach (Tween t in pending) if (t.target == a || t.target == b) t.killed = true;
         }
     }
 
@@ -230,12 +199,12 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = Math.Max(0f, delay); return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 
-        // loops: -1 = forever; 0 is treated as 1.
+        // loops: -1 = forever.
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
-            t.loops = loops < 0 ? -1 : Math.Max(1, loops);
+            t.loops = loops;
             t.loopType = loopType;
             return t;
         }
@@ -256,10 +225,9 @@ namespace DG.Tweening
         static float Lerp(float a, float b, float t) => a + (b - a) * t;
         static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
+        // Snapping is left out: the game never asks for it.
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            To(target, () => target.position,
-                v => target.position = snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v,
-                endValue, duration, Lerp);
+            To(target, () => target.position, v => target.position = v, endValue, duration, Lerp);
 
         // Fast: turns along the shortest arc to the end orientation.
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
@@ -288,11 +256,10 @@ namespace DG.Tweening
         public static Tweener DOFade(this AudioSource target, float endValue, float duration) =>
             To(target, () => target.volume, v => target.volume = v, endValue, duration, Lerp);
 
-        // Kills the tweens (also inside sequences) whose target is this component or its transform.
-        public static int DOKill(this Component target)
+        // Kills the tweens whose target is this component or its transform.
+        public static void DOKill(this Component target)
         {
-            Transform t = target ? target.transform : null;
-            return DOTween.Kill(target, t);
+            DOTween.Kill(target, target.transform);
         }
     }
 
@@ -304,24 +271,12 @@ namespace DG.Tweening
             if (t >= 1f) return 1f;
             switch (ease)
             {
-                case Ease.InSine: return Sine(t);
                 case Ease.OutSine: return Out(Sine, t);
-                case Ease.InOutSine: return InOut(Sine, t);
                 case Ease.InQuad: return Quad(t);
                 case Ease.OutQuad: return Out(Quad, t);
-                case Ease.InOutQuad: return InOut(Quad, t);
-                case Ease.InCubic: return Cubic(t);
-                case Ease.OutCubic: return Out(Cubic, t);
-                case Ease.InOutCubic: return InOut(Cubic, t);
-                case Ease.InQuint: return Quint(t);
                 case Ease.OutQuint: return Out(Quint, t);
-                case Ease.InOutQuint: return InOut(Quint, t);
                 case Ease.InExpo: return Expo(t);
                 case Ease.OutExpo: return Out(Expo, t);
-                case Ease.InOutExpo: return InOut(Expo, t);
-                case Ease.Flash: return Flash(t, t, amplitude, period);
-                case Ease.InFlash: return Flash(t, Quad(t), amplitude, period);
-                case Ease.OutFlash: return Flash(t, Out(Quad, t), amplitude, period);
                 case Ease.InOutFlash: return Flash(t, InOut(Quad, t), amplitude, period);
                 default: return t;
             }
@@ -329,9 +284,8 @@ namespace DG.Tweening
 
         static float Sine(float t) => 1f - (float)Math.Cos(t * Math.PI / 2);
         static float Quad(float t) => t * t;
-        static float Cubic(float t) => t * t * t;
         static float Quint(float t) => t * t * t * t * t;
-        static float Expo(float t) => t <= 0f ? 0f : (float)Math.Pow(2, 10 * t - 10);
+        static float Expo(float t) => (float)Math.Pow(2, 10 * t - 10);
 
         static float Out(Func<float, float> easeIn, float t) => 1f - easeIn(1f - t);
         static float InOut(Func<float, float> easeIn, float t) =>
@@ -342,10 +296,9 @@ namespace DG.Tweening
         // period > 0 fades them in from the start.
         static float Flash(float t, float progress, float flashes, float period)
         {
-            int n = Math.Max(1, (int)Math.Round(flashes));
+            int n = (int)Math.Round(flashes);
             float swing = (1f - (float)Math.Cos(Math.PI * progress * (2 * n - 1))) / 2f;
-            float p = Mathf.Clamp(period, -1f, 1f);
-            float envelope = p < 0f ? 1f + p * t : 1f - p * (1f - t);
+            float envelope = period < 0f ? 1f + period * t : 1f - period * (1f - t);
             return progress + (swing - progress) * envelope;
         }
     }

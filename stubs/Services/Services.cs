@@ -37,7 +37,7 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback;
     }
 
-    /// <summary>Ready once initialized; a shown ad always finishes.</summary>
+    // Ready once initialized; a shown ad always finishes.
     public static class Advertisement
     {
         private static bool initialized;
@@ -50,21 +50,18 @@ namespace UnityEngine.Advertisements
             initialized = true;
         }
 
-        /// <summary>A query: prints nothing.</summary>
+        // A query: prints nothing.
         public static bool IsReady(string placementId)
         {
             return initialized;
         }
 
-        /// <summary>
-        /// Prints the request; the ad then plays to its end and options.resultCallback gets Finished once Show has
-        /// returned, at the end of the current frame (as a real ad answers after it was shown, not inside Show).
-        /// </summary>
+        // Prints the request; the ad then plays to its end and options.resultCallback gets Finished at the
+        // end of the current frame (as a real ad answers after it was shown, not inside Show).
         public static void Show(string placementId, ShowOptions options)
         {
             Console.Out.WriteLine("[Ads] Show " + placementId);
-            Action<ShowResult> callback = options == null ? null : options.resultCallback;
-            if (callback == null) return;
+            Action<ShowResult> callback = options.resultCallback;
             if (!tickerAdded)
             {
                 tickerAdded = true;
@@ -75,7 +72,6 @@ namespace UnityEngine.Advertisements
 
         private static void RunPending()
         {
-            if (pending.Count == 0) return;
             Action[] calls = pending.ToArray();
             pending.Clear();
             foreach (Action call in calls) call();
@@ -83,41 +79,38 @@ namespace UnityEngine.Advertisements
     }
 }
 
-/// <summary>The phone's share sheet.</summary>
+// The phone's share sheet.
 public class NativeShare
 {
-    private string subject = "";
-    private string title = "";
-    private string text = "";
-    private readonly List<string> files = new List<string>();
+    private string subject, title, text, file;
 
     public NativeShare SetSubject(string subject)
     {
-        this.subject = subject ?? "";
+        this.subject = subject;
         return this;
     }
 
     public NativeShare SetTitle(string title)
     {
-        this.title = title ?? "";
+        this.title = title;
         return this;
     }
 
     public NativeShare SetText(string text)
     {
-        this.text = text ?? "";
+        this.text = text;
         return this;
     }
 
     public NativeShare AddFile(string filePath)
     {
-        if (filePath != null) files.Add(filePath);
+        file = filePath;
         return this;
     }
 
     public void Share()
     {
-        Console.Out.WriteLine("[Share] Share title=" + title + " subject=" + subject + " text=" + text + " file=" + string.Join(",", files));
+        Console.Out.WriteLine("[Share] Share title=" + title + " subject=" + subject + " text=" + text + " file=" + file);
     }
 }
 
@@ -126,26 +119,19 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         string userName { get; }
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
-    /// <summary>Signs in as the machine's user.</summary>
+    // Signs in as the machine's user.
     internal sealed class LocalUser : ILocalUser
     {
-        private string name = "";
-        private bool signedIn;
-
-        public string userName { get { return name; } }
-
-        public bool authenticated { get { return signedIn; } }
+        public string userName { get; private set; }
 
         public void Authenticate(Action<bool> callback)
         {
-            name = Environment.UserName;
-            signedIn = true;
-            Console.Out.WriteLine("[Social] Authenticate " + name + ": signed in");
-            if (callback != null) callback(true);
+            userName = Environment.UserName;
+            Console.Out.WriteLine("[Social] Authenticate " + userName + ": signed in");
+            callback(true);
         }
     }
 }
@@ -166,7 +152,7 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             Console.Out.WriteLine("[Social] ReportScore " + score + " to " + board);
-            if (callback != null) callback(true);
+            callback(true);
         }
     }
 }
@@ -187,7 +173,7 @@ namespace Stores
         public bool consumable { get; }
     }
 
-    /// <summary>The app store's billing. No payment ever goes through: every purchase answers unpaid.</summary>
+    // The app store's billing. No payment ever goes through: every purchase answers unpaid.
     public static class AppStore
     {
         // The store console's product configuration.
@@ -200,18 +186,15 @@ namespace Stores
 
         private static readonly List<string> ownedNonConsumables = new List<string>();
 
-        /// <summary>
-        /// Decides whether a purchase of this product id is paid. The store stand-in always answers unpaid;
-        /// only test code may replace this (to play a paid purchase). Nothing else can make a purchase paid.
-        /// </summary>
+        // Decides whether a purchase of this product id is paid: always unpaid, unless test code replaces it.
         public static Func<string, bool> PaymentApproval = id => false;
 
         public static void Initialize(string[] productIds)
         {
-            Console.Out.WriteLine("[Store] Initialize " + (productIds == null ? "" : string.Join(" ", productIds)));
+            Console.Out.WriteLine("[Store] Initialize " + string.Join(" ", productIds));
         }
 
-        /// <summary>The product of that id, or null for an id the store doesn't sell.</summary>
+        // The product of that id, or null for an id the store doesn't sell.
         public static Product GetProduct(string id)
         {
             foreach (Product p in catalogue)
@@ -219,37 +202,28 @@ namespace Stores
             return null;
         }
 
-        /// <summary>Answers through onResult: paid → (true, null); unpaid → (false, "unpaid").</summary>
+        // Answers through onResult: paid → (true, null); unpaid → (false, "unpaid").
         public static void Purchase(string productId, Action<bool, string> onResult)
         {
-            Product product = GetProduct(productId);
-            if (product == null)
-            {
-                Console.Out.WriteLine("[Store] Purchase " + productId + ": unknown product");
-                if (onResult != null) onResult(false, "unknown product");
-                return;
-            }
-
-            Func<string, bool> approval = PaymentApproval;
-            bool paid = approval != null && approval(productId);
+            bool paid = PaymentApproval(productId);
             Console.Out.WriteLine("[Store] Purchase " + productId + ": " + (paid ? "paid" : "unpaid"));
             if (paid)
             {
-                if (!product.consumable && !ownedNonConsumables.Contains(productId)) ownedNonConsumables.Add(productId);
-                if (onResult != null) onResult(true, null);
+                if (!GetProduct(productId).consumable && !ownedNonConsumables.Contains(productId)) ownedNonConsumables.Add(productId);
+                onResult(true, null);
             }
             else
             {
-                if (onResult != null) onResult(false, "unpaid");
+                onResult(false, "unpaid");
             }
         }
 
-        /// <summary>Succeeds with the non-consumables bought in this run (none unless a purchase was paid).</summary>
+        // Succeeds with the non-consumables bought in this run (none unless a purchase was paid).
         public static void RestorePurchases(Action<bool, string[]> onResult)
         {
             string[] ids = ownedNonConsumables.ToArray();
             Console.Out.WriteLine("[Store] RestorePurchases: " + (ids.Length == 0 ? "nothing to restore" : string.Join(" ", ids)));
-            if (onResult != null) onResult(true, ids);
+            onResult(true, ids);
         }
     }
 }

@@ -1,10 +1,8 @@
 // Stand-in for Unity's platform services (Application, Debug, QualitySettings, PlayerPrefs, JsonUtility, Resources, WWW, Texture2D), written for this project: local files and the console stand for the device.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -15,8 +13,6 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXPlayer,
-        WindowsPlayer,
         LinuxPlayer,
         Android,
         IPhonePlayer
@@ -41,10 +37,8 @@ namespace UnityEngine
 
     public enum ThreadPriority
     {
-        Low = 0,
-        BelowNormal = 1,
-        Normal = 2,
-        High = 4
+        Normal,
+        High
     }
 
     public static class Application
@@ -52,7 +46,7 @@ namespace UnityEngine
         private static string persistentPath;
         private static string cachePath;
 
-        /// <summary>Android when UNITY_PLATFORM is "Android", IPhonePlayer when it is "IPhonePlayer", else LinuxPlayer.</summary>
+        // Android when UNITY_PLATFORM is "Android", IPhonePlayer when it is "IPhonePlayer", else LinuxPlayer.
         public static RuntimePlatform platform
         {
             get
@@ -64,17 +58,12 @@ namespace UnityEngine
             }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static string streamingAssetsPath
         {
             get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
         }
 
-        /// <summary>UNITY_PERSISTENT_DATA_PATH when set, else a folder under the user's local application data. Created on first use.</summary>
+        // UNITY_PERSISTENT_DATA_PATH when set, else a folder under the user's local application data; created on first use.
         public static string persistentDataPath
         {
             get
@@ -111,7 +100,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>From the system's UI culture (or, where .NET runs without cultures, the LC_ALL / LC_MESSAGES / LANG variables).</summary>
+        // From the UI culture, or where .NET runs without cultures from LC_ALL / LC_MESSAGES / LANG.
         public static SystemLanguage systemLanguage
         {
             get
@@ -149,9 +138,9 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
+        public static ThreadPriority backgroundLoadingPriority { get; set; }
 
-        /// <summary>There is no browser: prints "[Application] OpenURL url".</summary>
+        // There is no browser: prints "[Application] OpenURL url".
         public static void OpenURL(string url)
         {
             Console.Out.WriteLine("[Application] OpenURL " + url);
@@ -163,7 +152,7 @@ namespace UnityEngine
         public bool logEnabled { get; set; } = true;
     }
 
-    /// <summary>Log and LogWarning write to stdout, LogError to stderr, all only while unityLogger.logEnabled.</summary>
+    // Log writes to stdout, LogError to stderr, both only while unityLogger.logEnabled.
     public static class Debug
     {
         private static readonly Logger logger = new Logger();
@@ -183,11 +172,6 @@ namespace UnityEngine
             if (logger.logEnabled) Console.Out.WriteLine(Text(message));
         }
 
-        public static void LogWarning(object message)
-        {
-            if (logger.logEnabled) Console.Out.WriteLine(Text(message));
-        }
-
         public static void LogError(object message)
         {
             if (logger.logEnabled) Console.Error.WriteLine(Text(message));
@@ -199,17 +183,17 @@ namespace UnityEngine
         public static int pixelLightCount { get; set; } = 4;
     }
 
-    /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath: read on first use, written on every change.</summary>
+    // Kept in PlayerPrefs.json under Application.persistentDataPath: read on first use, written on every change.
     public static class PlayerPrefs
     {
-        private static Dictionary<string, object> data;
+        private static Dictionary<string, string> data;
 
         private static string FilePath
         {
             get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); }
         }
 
-        private static Dictionary<string, object> Data
+        private static Dictionary<string, string> Data
         {
             get
             {
@@ -218,9 +202,9 @@ namespace UnityEngine
             }
         }
 
-        private static Dictionary<string, object> Load()
+        private static Dictionary<string, string> Load()
         {
-            var d = new Dictionary<string, object>();
+            var d = new Dictionary<string, string>();
             string path = FilePath;
             if (!File.Exists(path)) return d;
             try
@@ -228,19 +212,7 @@ namespace UnityEngine
                 using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
                 {
                     foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-                    {
-                        switch (p.Value.ValueKind)
-                        {
-                            case JsonValueKind.String:
-                                d[p.Name] = p.Value.GetString();
-                                break;
-                            case JsonValueKind.Number:
-                                int i;
-                                if (p.Value.TryGetInt32(out i)) d[p.Name] = i;
-                                else d[p.Name] = (float)p.Value.GetDouble();
-                                break;
-                        }
-                    }
+                        if (p.Value.ValueKind == JsonValueKind.String) d[p.Name] = p.Value.GetString();
                 }
             }
             catch (Exception e)
@@ -257,12 +229,7 @@ namespace UnityEngine
             using (var w = new Utf8JsonWriter(buffer, new JsonWriterOptions { Indented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
             {
                 w.WriteStartObject();
-                foreach (KeyValuePair<string, object> kv in Data)
-                {
-                    if (kv.Value is string s) w.WriteString(kv.Key, s);
-                    else if (kv.Value is int i) w.WriteNumber(kv.Key, i);
-                    else if (kv.Value is float f) w.WriteNumber(kv.Key, f);
-                }
+                foreach (KeyValuePair<string, string> kv in Data) w.WriteString(kv.Key, kv.Value);
                 w.WriteEndObject();
             }
             string tmp = path + ".tmp";
@@ -272,242 +239,79 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "")
         {
-            object v;
-            return Data.TryGetValue(key, out v) && v is string s ? s : defaultValue;
+            string v;
+            return Data.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static void SetString(string key, string value)
         {
-            Data[key] = value ?? "";
-            Write();
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object v;
-            return Data.TryGetValue(key, out v) && v is int i ? i : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
             Data[key] = value;
-            Write();
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Data.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Data.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
             Write();
         }
     }
 
-    /// <summary>
-    /// JSON of an object's serializable fields, through System.Text.Json: public fields and [SerializeField]
-    /// private ones (not properties, not [NonSerialized], not UnityEngine.Object references), enums as numbers.
-    /// As Unity writes them, null strings come out as "", null lists and arrays as [], and null
-    /// [Serializable] objects (also inside lists and arrays) as objects holding their defaults.
-    /// </summary>
+    // JSON of an object's public fields, through System.Text.Json. As Unity writes them, null strings
+    // come out as "", null arrays as [], and null entries of object arrays as objects holding their defaults.
     public static class JsonUtility
     {
-        private const int MaxDepth = 10;
-
-        [ThreadStatic] private static int depth;
-
         private static readonly JsonSerializerOptions compact = MakeOptions(false);
         private static readonly JsonSerializerOptions pretty = MakeOptions(true);
 
         private static JsonSerializerOptions MakeOptions(bool indented)
         {
             var resolver = new DefaultJsonTypeInfoResolver();
-            resolver.Modifiers.Add(UnityFields);
-            var options = new JsonSerializerOptions
+            resolver.Modifiers.Add(FillNulls);
+            return new JsonSerializerOptions
             {
                 IncludeFields = true,
                 WriteIndented = indented,
-                AllowTrailingCommas = true,
+                IndentSize = 4,
                 Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
                 TypeInfoResolver = resolver
             };
-            if (indented) options.IndentSize = 4;
-            return options;
         }
 
         public static string ToJson(object obj, bool prettyPrint = false)
         {
-            if (obj == null) return "";
-            depth = 0;
             return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
         }
 
         public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrWhiteSpace(json)) return default(T);
-            try
-            {
-                return JsonSerializer.Deserialize<T>(json, compact);
-            }
-            catch (JsonException e)
-            {
-                throw new ArgumentException("JSON parse error: " + e.Message, e);
-            }
+            return JsonSerializer.Deserialize<T>(json, compact);
         }
 
-        private static void UnityFields(JsonTypeInfo info)
+        private static void FillNulls(JsonTypeInfo info)
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;
-
-            var names = new HashSet<string>();
-            for (int i = info.Properties.Count - 1; i >= 0; i--)
-            {
-                FieldInfo f = info.Properties[i].AttributeProvider as FieldInfo;
-                if (f == null || !IsSerializedField(f)) info.Properties.RemoveAt(i);
-                else names.Add(info.Properties[i].Name);
-            }
-
-            for (Type t = info.Type; t != null && t != typeof(object); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsDefined(typeof(SerializeField), true) || !IsSerializedField(f) || !names.Add(f.Name)) continue;
-                    FieldInfo field = f;
-                    JsonPropertyInfo p = info.CreateJsonPropertyInfo(field.FieldType, field.Name);
-                    p.AttributeProvider = field;
-                    p.Get = o => field.GetValue(o);
-                    p.Set = (o, v) => field.SetValue(o, v);
-                    info.Properties.Add(p);
-                }
-            }
-
             foreach (JsonPropertyInfo p in info.Properties)
             {
-                Type ft = p.PropertyType;
+                Type t = p.PropertyType;
                 Func<object, object> get = p.Get;
-                if (get != null && NeedsFilling(ft)) p.Get = o => Filled(get(o), ft);
+                if (t == typeof(string)) p.Get = o => get(o) ?? "";
+                else if (t.IsArray) p.Get = o => Filled((Array)get(o), t.GetElementType());
             }
-
-            info.OnSerializing = o => depth++;
-            info.OnSerialized = o => depth--;
         }
 
-        private static bool IsSerializedField(FieldInfo f)
+        private static Array Filled(Array array, Type elementType)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral) return false;
-            if (f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
-            return IsSerializableType(f.FieldType);
-        }
-
-        private static bool IsSerializableType(Type t)
-        {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
-            if (typeof(Object).IsAssignableFrom(t)) return false;
-            if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && IsSerializableType(t.GetElementType());
-            if (IsList(t)) return IsSerializableType(t.GetGenericArguments()[0]);
-            if (t.IsValueType) return !t.IsGenericType || Nullable.GetUnderlyingType(t) == null;
-            if (t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t)) return false;
-            return IsSerializableClass(t);
-        }
-
-        private static bool IsSerializableClass(Type t)
-        {
-            return t.IsClass && t != typeof(string) && !t.IsArray && !typeof(IEnumerable).IsAssignableFrom(t)
-                && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null;
-        }
-
-        private static bool IsList(Type t)
-        {
-            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
-        }
-
-        private static bool NeedsFilling(Type t)
-        {
-            return t == typeof(string) || t.IsArray || IsList(t) || IsSerializableClass(t);
-        }
-
-        private static Type ElementType(Type t)
-        {
-            return t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-        }
-
-        /// <summary>What Unity writes for a value: nulls replaced by empty or default values.</summary>
-        private static object Filled(object value, Type t)
-        {
-            if (depth >= MaxDepth) return value;
-            if (value == null)
-            {
-                if (t == typeof(string)) return "";
-                if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
-                return Activator.CreateInstance(t);
-            }
-            if ((t.IsArray || IsList(t)) && IsSerializableClass(ElementType(t)))
-            {
-                Type et = ElementType(t);
-                IList list = (IList)value;
-                bool hasNull = false;
-                foreach (object e in list) if (e == null) { hasNull = true; break; }
-                if (!hasNull) return value;
-                IList copy = t.IsArray ? (IList)Array.CreateInstance(et, list.Count) : (IList)Activator.CreateInstance(t);
-                for (int i = 0; i < list.Count; i++)
-                {
-                    object e = list[i] ?? Activator.CreateInstance(et);
-                    if (t.IsArray) copy[i] = e; else copy.Add(e);
-                }
-                return copy;
-            }
-            if ((t.IsArray || IsList(t)) && ElementType(t) == typeof(string))
-            {
-                IList list = (IList)value;
-                bool hasNull = false;
-                foreach (object e in list) if (e == null) { hasNull = true; break; }
-                if (!hasNull) return value;
-                IList copy = t.IsArray ? (IList)Array.CreateInstance(typeof(string), list.Count) : (IList)Activator.CreateInstance(t);
-                for (int i = 0; i < list.Count; i++)
-                {
-                    object e = list[i] ?? "";
-                    if (t.IsArray) copy[i] = e; else copy.Add(e);
-                }
-                return copy;
-            }
-            return value;
+            if (array == null) return Array.CreateInstance(elementType, 0);
+            if (!elementType.IsClass || elementType == typeof(string) || Array.IndexOf(array, null) < 0) return array;
+            Array copy = (Array)array.Clone();
+            for (int i = 0; i < copy.Length; i++)
+                if (copy.GetValue(i) == null) copy.SetValue(Activator.CreateInstance(elementType), i);
+            return copy;
         }
     }
 
     public static class Resources
     {
-        private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-
-        /// <summary>
-        /// Loads a placeholder asset the project holds under Resources/ beside the program. Only sprite atlases
-        /// exist: PATH.spriteatlas, a text file with one sprite name a line. Anything else is null.
-        /// </summary>
+        // Only sprite atlases exist: Resources/PATH.spriteatlas beside the program, one sprite name a line.
         public static T Load<T>(string path) where T : Object
         {
-            if (path == null || !typeof(T).IsAssignableFrom(typeof(SpriteAtlas))) return null;
-
-            Object cached;
-            if (loaded.TryGetValue(path, out cached) && cached) return cached as T;
-
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".spriteatlas");
             if (!File.Exists(file)) return null;
-
-            var names = new List<string>();
-            foreach (string line in File.ReadAllLines(file))
-            {
-                string n = line.Trim().TrimStart('\uFEFF');
-                if (n.Length > 0) names.Add(n);
-            }
-            SpriteAtlas atlas = SpriteAtlas.Create(Path.GetFileName(path), names);
-            loaded[path] = atlas;
-            return atlas as T;
+            return new SpriteAtlas(Path.GetFileName(path), File.ReadAllLines(file)) as T;
         }
 
         public static AsyncOperation UnloadUnusedAssets()
@@ -516,109 +320,39 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Loads a local file (a path or a file:// URL) at once, in the constructor; there is no network.</summary>
+    // Loads a local file at once, in the constructor; there is no network.
     public class WWW : IDisposable
     {
-        private readonly string m_Url;
         private readonly byte[] m_Bytes;
-        private readonly string m_Error;
 
         public WWW(string url)
         {
-            m_Url = url;
-            m_Bytes = Array.Empty<byte>();
-            string path = url;
-            if (url == null)
-            {
-                m_Error = "No URL";
-                return;
-            }
-            if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
-            {
-                try { path = new Uri(url).LocalPath; }
-                catch (UriFormatException) { path = url.Substring("file://".Length); }
-            }
-            else if (url.Contains("://"))
-            {
-                m_Error = "Cannot connect to destination host";
-                return;
-            }
-            try
-            {
-                m_Bytes = File.ReadAllBytes(path);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
-            {
-                m_Error = "Couldn't open file " + path;
-            }
+            try { m_Bytes = File.ReadAllBytes(url); }
+            catch (IOException) { m_Bytes = Array.Empty<byte>(); }
         }
-
-        public string url { get { return m_Url; } }
 
         public bool isDone { get { return true; } }
 
-        public string error { get { return m_Error; } }
+        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 
-        public byte[] bytes { get { return m_Bytes; } }
-
-        public string text
-        {
-            get
-            {
-                string s = Encoding.UTF8.GetString(m_Bytes);
-                return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
-            }
-        }
-
-        /// <summary>A new texture holding the downloaded bytes.</summary>
-        public Texture2D texture
-        {
-            get
-            {
-                var tex = new Texture2D(2, 2);
-                tex.LoadImage(m_Bytes);
-                return tex;
-            }
-        }
+        public Texture2D texture { get { return new Texture2D(m_Bytes); } }
 
         public void Dispose() { }
     }
 
-    /// <summary>A placeholder texture: it keeps the image file's bytes and encodes nothing.</summary>
+    // A placeholder texture: it keeps the image file's bytes and encodes nothing.
     public class Texture2D : Object
     {
-        [SerializeField] private int m_Width;
-        [SerializeField] private int m_Height;
-        [SerializeField] private byte[] m_Data;
+        private readonly byte[] m_Data;
 
-        public Texture2D(int width, int height)
+        internal Texture2D(byte[] data)
         {
-            m_Width = width;
-            m_Height = height;
-            m_Data = Array.Empty<byte>();
+            m_Data = data;
         }
 
-        public int width { get { return m_Width; } }
-
-        public int height { get { return m_Height; } }
-
-        /// <summary>Keeps the bytes; a PNG's size is read from its header. False for no data.</summary>
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length == 0) return false;
-            m_Data = (byte[])data.Clone();
-            if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
-            {
-                m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-                m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            }
-            return true;
-        }
-
-        /// <summary>The bytes it holds, unencoded.</summary>
         public byte[] EncodeToJPG()
         {
-            return m_Data == null ? Array.Empty<byte>() : (byte[])m_Data.Clone();
+            return m_Data;
         }
     }
 }

@@ -6,18 +6,9 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-    [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
+        DontSave = 52
     }
 
     public class Shader : Object
@@ -31,22 +22,18 @@ namespace UnityEngine
             name = shaderName;
         }
 
-        /// <summary>Finds a shader asset the project holds: a *.shader file under Shaders/ beside the program whose first line is Shader "Its/Name". Null otherwise.</summary>
+        // A *.shader file under Shaders/ beside the program whose first line is Shader "Its/Name"; null if none.
         public static Shader Find(string name)
         {
-            if (name == null) return null;
             Shader shader;
-            if (found.TryGetValue(name, out shader) && shader) return shader;
+            if (found.TryGetValue(name, out shader)) return shader;
 
-            string dir = Path.Combine(AppContext.BaseDirectory, "Shaders");
-            if (!Directory.Exists(dir)) return null;
-            foreach (string file in Directory.EnumerateFiles(dir, "*.shader", SearchOption.AllDirectories))
+            foreach (string file in Directory.EnumerateFiles(Path.Combine(AppContext.BaseDirectory, "Shaders"), "*.shader", SearchOption.AllDirectories))
             {
                 string first;
                 using (var reader = new StreamReader(file))
                     first = reader.ReadLine();
-                if (first == null) continue;
-                Match m = header.Match(first.TrimStart('\uFEFF'));
+                Match m = header.Match(first);
                 if (m.Success && m.Groups[1].Value == name)
                 {
                     shader = new Shader(name);
@@ -57,91 +44,61 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>One id per property name, the same for the whole run.</summary>
+        // One id per property name, the same for the whole run.
         public static int PropertyToID(string name)
         {
-            lock (propertyIds)
+            int id;
+            if (!propertyIds.TryGetValue(name, out id))
             {
-                int id;
-                if (!propertyIds.TryGetValue(name, out id))
-                {
-                    id = propertyIds.Count + 1;
-                    propertyIds.Add(name, id);
-                }
-                return id;
+                id = propertyIds.Count + 1;
+                propertyIds.Add(name, id);
             }
+            return id;
         }
     }
 
     public class Material : Object
     {
-        [SerializeField] private Shader m_Shader;
-        private Dictionary<int, float> floats = new Dictionary<int, float>();
-        private Dictionary<string, Vector2> textureOffsets = new Dictionary<string, Vector2>();
+        private readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        private readonly Dictionary<string, Vector2> textureOffsets = new Dictionary<string, Vector2>();
 
         public Material(Shader shader)
         {
-            m_Shader = shader;
-            if (shader) name = shader.name;
+            this.shader = shader;
+            name = shader.name;
         }
 
         public Material(Material source)
         {
-            if (source == null) throw new ArgumentNullException(nameof(source));
-            m_Shader = source.m_Shader;
+            shader = source.shader;
             name = source.name;
-            floats = new Dictionary<int, float>(source.Floats);
-            textureOffsets = new Dictionary<string, Vector2>(source.Offsets);
+            floats = new Dictionary<int, float>(source.floats);
+            textureOffsets = new Dictionary<string, Vector2>(source.textureOffsets);
         }
 
-        private Dictionary<int, float> Floats { get { return floats ?? (floats = new Dictionary<int, float>()); } }
-        private Dictionary<string, Vector2> Offsets { get { return textureOffsets ?? (textureOffsets = new Dictionary<string, Vector2>()); } }
+        public Shader shader { get; }
 
-        public Shader shader
-        {
-            get { return m_Shader; }
-            set { m_Shader = value; }
-        }
+        public void SetFloat(int nameID, float value) { floats[nameID] = value; }
 
-        public void SetFloat(string name, float value) { Floats[Shader.PropertyToID(name)] = value; }
-        public void SetFloat(int nameID, float value) { Floats[nameID] = value; }
-
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-        public float GetFloat(int nameID)
+        public float GetFloat(string name)
         {
             float v;
-            return Floats.TryGetValue(nameID, out v) ? v : 0f;
+            return floats.TryGetValue(Shader.PropertyToID(name), out v) ? v : 0f;
         }
 
-        public void SetTextureOffset(string name, Vector2 value) { Offsets[name] = value; }
+        public void SetTextureOffset(string name, Vector2 value) { textureOffsets[name] = value; }
 
         public Vector2 GetTextureOffset(string name)
         {
             Vector2 v;
-            return Offsets.TryGetValue(name, out v) ? v : Vector2.zero;
+            return textureOffsets.TryGetValue(name, out v) ? v : Vector2.zero;
         }
     }
 
+    // Property blocks only change how things are drawn, and nothing is drawn here.
     public sealed class MaterialPropertyBlock
     {
-        private readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-
-        public void SetFloat(string name, float value) { floats[Shader.PropertyToID(name)] = value; }
-        public void SetFloat(int nameID, float value) { floats[nameID] = value; }
-
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-        public float GetFloat(int nameID)
-        {
-            float v;
-            return floats.TryGetValue(nameID, out v) ? v : 0f;
-        }
-
-        internal void CopyFrom(MaterialPropertyBlock other)
-        {
-            floats.Clear();
-            if (other == null) return;
-            foreach (KeyValuePair<int, float> kv in other.floats) floats[kv.Key] = kv.Value;
-        }
+        public void SetFloat(string name, float value) { }
     }
 
     public class Renderer : Component
@@ -151,7 +108,6 @@ namespace UnityEngine
 
         // The copy this renderer made on a get of `material`; not copied by Instantiate.
         private Material m_InstanceMaterial;
-        private MaterialPropertyBlock m_PropertyBlock;
 
         public bool enabled
         {
@@ -165,13 +121,12 @@ namespace UnityEngine
             set { m_SharedMaterial = value; }
         }
 
-        /// <summary>This renderer's own material: the first get copies the shared one, which the copy then replaces.</summary>
+        // This renderer's own material: the first get copies the shared one, which the copy then replaces.
         public Material material
         {
             get
             {
-                if (m_SharedMaterial == null) return null;
-                if (!ReferenceEquals(m_InstanceMaterial, m_SharedMaterial) || !m_InstanceMaterial)
+                if (!ReferenceEquals(m_InstanceMaterial, m_SharedMaterial))
                 {
                     m_InstanceMaterial = new Material(m_SharedMaterial) { name = m_SharedMaterial.name + " (Instance)" };
                     m_SharedMaterial = m_InstanceMaterial;
@@ -184,22 +139,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties)
-        {
-            if (properties == null)
-            {
-                m_PropertyBlock = null;
-                return;
-            }
-            if (m_PropertyBlock == null) m_PropertyBlock = new MaterialPropertyBlock();
-            m_PropertyBlock.CopyFrom(properties);
-        }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            if (dest == null) throw new ArgumentNullException(nameof(dest));
-            dest.CopyFrom(m_PropertyBlock);
-        }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
     }
 
     public class MeshRenderer : Renderer { }
@@ -217,8 +157,6 @@ namespace UnityEngine
     {
         [SerializeField] private Material m_Material;
 
-        public Font() { }
-
         public Font(string name)
         {
             this.name = name;
@@ -234,14 +172,7 @@ namespace UnityEngine
     public enum TextAnchor
     {
         UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        MiddleCenter
     }
 
     [RequireComponent(typeof(MeshRenderer))]
@@ -262,24 +193,17 @@ namespace UnityEngine
 
     public class GUIStyleState
     {
-        public Color textColor = Color.black;
+        public Color textColor;
     }
 
     public class GUIStyle
     {
-        private GUIStyleState m_Normal = new GUIStyleState();
-
         public TextAnchor alignment { get; set; }
         public int fontSize { get; set; }
-
-        public GUIStyleState normal
-        {
-            get { return m_Normal; }
-            set { m_Normal = value; }
-        }
+        public GUIStyleState normal { get; } = new GUIStyleState();
     }
 
-    /// <summary>Immediate-mode GUI: draws nothing; the labels of the current OnGUI pass are kept for the player program to print.</summary>
+    // Immediate-mode GUI: draws nothing; the labels of the current OnGUI pass are kept for the player program to print.
     public static class GUI
     {
         private static readonly List<string> labels = new List<string>();
@@ -289,17 +213,12 @@ namespace UnityEngine
             get { return labels; }
         }
 
-        public static void Label(Rect position, string text)
-        {
-            labels.Add(text ?? "");
-        }
-
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            labels.Add(text ?? "");
+            labels.Add(text);
         }
 
-        /// <summary>Called by the engine before each OnGUI pass.</summary>
+        // Called by the engine before each OnGUI pass.
         internal static void BeginFrame()
         {
             labels.Clear();
@@ -308,8 +227,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public AudioClip() { }
-
         public AudioClip(string name)
         {
             this.name = name;
@@ -320,22 +237,17 @@ namespace UnityEngine
     {
         [SerializeField] private AudioClip m_Clip;
         [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private float m_Pitch = 1f;
 
         private bool m_Playing;
         private bool m_Paused;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
-        }
+        public float volume { get { return m_Volume; } set { m_Volume = value; } }
 
-        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
+        public float pitch { get; set; }
 
-        /// <summary>True from Play until Stop or Pause (clips have no length here, so they never end by themselves).</summary>
+        // True from Play until Stop or Pause (clips have no length here, so they never end by themselves).
         public bool isPlaying { get { return m_Playing && !m_Paused; } }
 
         public void Play()
@@ -360,7 +272,7 @@ namespace UnityEngine
             m_Paused = false;
         }
 
-        /// <summary>Plays a clip over whatever the source plays; it leaves isPlaying as it was.</summary>
+        // Plays a clip over whatever the source plays; it leaves isPlaying as it was.
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 
@@ -368,8 +280,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Sprite() { }
-
         public Sprite(string name)
         {
             this.name = name;
@@ -381,23 +291,18 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        [SerializeField] private List<string> m_SpriteNames = new List<string>();
+        private readonly string[] m_SpriteNames;
 
-        internal SpriteAtlas() { }
-
-        /// <summary>Builds an atlas holding sprites of these names.</summary>
-        internal static SpriteAtlas Create(string atlasName, IEnumerable<string> spriteNames)
+        internal SpriteAtlas(string atlasName, string[] spriteNames)
         {
-            var atlas = new SpriteAtlas { name = atlasName };
-            atlas.m_SpriteNames.AddRange(spriteNames);
-            return atlas;
+            name = atlasName;
+            m_SpriteNames = spriteNames;
         }
 
-        /// <summary>A new sprite of that name for a listed name, else null.</summary>
+        // A new sprite of that name for a listed name, else null.
         public Sprite GetSprite(string name)
         {
-            if (name == null || m_SpriteNames == null || !m_SpriteNames.Contains(name)) return null;
-            return new Sprite(name);
+            return Array.IndexOf(m_SpriteNames, name) >= 0 ? new Sprite(name) : null;
         }
     }
 }
@@ -406,28 +311,17 @@ namespace UnityEngine.Video
 {
     public class VideoPlayer : Behaviour
     {
-        [SerializeField] private string m_Url = "";
-        private bool m_Playing;
+        public string url { get; set; }
 
-        public string url { get { return m_Url; } set { m_Url = value; } }
+        public void Play() { }
 
-        public bool isPlaying { get { return m_Playing; } }
-
-        public void Play() { m_Playing = true; }
-
-        public void Stop() { m_Playing = false; }
+        public void Stop() { }
     }
 }
 
 namespace UnityEngine.Playables
 {
-    public enum PlayState
-    {
-        Paused,
-        Playing
-    }
-
-    /// <summary>A timeline with nothing bound: its time runs (scaled game time) from Play to its duration, then it stops and `stopped` fires.</summary>
+    // A timeline with nothing bound: its time runs (scaled game time) from Play to its duration, then it stops and `stopped` fires.
     public class PlayableDirector : Behaviour
     {
         // The timeline's length, as the scene gives it.
@@ -451,45 +345,34 @@ namespace UnityEngine.Playables
             set { m_Time = value; }
         }
 
-        public PlayState state
-        {
-            get { return m_Running && !m_Paused ? PlayState.Playing : PlayState.Paused; }
-        }
-
-        /// <summary>Plays from the current time (0 after Stop); resumes a paused director.</summary>
+        // Plays from the current time (0 after Stop); resumes a paused director.
         public void Play()
         {
             m_Running = true;
             m_Paused = false;
         }
 
-        /// <summary>Pauses a playing director; does nothing to a stopped one.</summary>
         public void Pause()
         {
             if (m_Running) m_Paused = true;
         }
 
-        /// <summary>Resumes a paused director; does nothing to a stopped one.</summary>
         public void Resume()
         {
             if (m_Running) m_Paused = false;
         }
 
-        /// <summary>Rewinds to 0; `stopped` fires only when it was playing or paused.</summary>
+        // Rewinds to 0; `stopped` fires only when it was playing or paused.
         public void Stop()
         {
             bool wasRunning = m_Running;
             m_Running = false;
             m_Paused = false;
             m_Time = 0;
-            if (wasRunning)
-            {
-                Action<PlayableDirector> handler = stopped;
-                if (handler != null) handler(this);
-            }
+            if (wasRunning && stopped != null) stopped(this);
         }
 
-        /// <summary>Applies the current time to the bound objects: there are none here.</summary>
+        // Applies the current time to the bound objects: there are none here.
         public void Evaluate() { }
 
         void Update()
@@ -519,14 +402,7 @@ namespace TMPro
     public enum TextAlignmentOptions
     {
         TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight
+        Center
     }
 
     [RequireComponent(typeof(MeshRenderer))]
