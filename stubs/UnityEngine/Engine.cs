@@ -50,8 +50,6 @@ namespace UnityEngine
             builds[buildIndex] = new KeyValuePair<string, Action>(name, build);
         }
 
-        public static int SceneCount { get { return builds.Count; } }
-
         /// <summary>Objects created inside this scope are prefab assets: never updated and never found.</summary>
         public static IDisposable Assets() { return new Scope(assets); }
 
@@ -215,11 +213,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(e => e.owner == (Object)owner && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(e => e.owner == (Object)owner && e.method == method);
         }
 
         static void RunInvokes()
@@ -517,14 +510,10 @@ namespace UnityEngine.SceneManagement
     {
         internal SceneData data;
         public string name { get { return data != null ? data.name : null; } }
-        public int buildIndex { get { return data != null ? data.buildIndex : -1; } }
-        public bool isLoaded { get { return data != null; } }
-        public GameObject[] GetRootGameObjects() { return data.roots.Where(g => g).ToArray(); }
     }
 
     public static class SceneManager
     {
-        public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
         public static Scene GetActiveScene() { return new Scene { data = Engine.Active }; }
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {

@@ -10,12 +10,9 @@ namespace UnityEngine
     {
         static float scale = 1f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 
@@ -23,7 +20,6 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
             deltaTime = dt * scale;
             time += deltaTime;
         }
@@ -50,18 +46,15 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static HashSet<KeyCode> nextDown = new HashSet<KeyCode>(), nextUp = new HashSet<KeyCode>();
+        static HashSet<KeyCode> down = new HashSet<KeyCode>(), nextDown = new HashSet<KeyCode>();
         static bool touching, touchDown, touchUp, nextTouchDown, nextTouchUp;
         static Vector3 position, nextPosition, lastPosition;
         static TouchPhase phase;
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool anyKey { get { return held.Count > 0 || touching; } }
         public static Vector3 mousePosition { get { return position; } }
-        public static bool GetMouseButton(int button) { return button == 0 && touching; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && touchDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && touchUp; }
         public static int touchCount { get { return touching || touchUp ? 1 : 0; } }
@@ -73,13 +66,12 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            if (axisName == "Mouse X") return (position.x - lastPosition.x) * 0.1f;
             if (axisName == "Mouse Y") return (position.y - lastPosition.y) * 0.1f;
             return 0f;
         }
 
         public static void PressKey(KeyCode key) { if (held.Add(key)) nextDown.Add(key); }
-        public static void ReleaseKey(KeyCode key) { if (held.Remove(key)) nextUp.Add(key); }
+        public static void ReleaseKey(KeyCode key) { held.Remove(key); }
         public static void Touch(float x, float y)
         {
             nextPosition = new Vector3(x, y, 0f);
@@ -94,8 +86,8 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            down = nextDown; up = nextUp;
-            nextDown = new HashSet<KeyCode>(); nextUp = new HashSet<KeyCode>();
+            down = nextDown;
+            nextDown = new HashSet<KeyCode>();
             touchDown = nextTouchDown; touchUp = nextTouchUp;
             nextTouchDown = nextTouchUp = false;
             lastPosition = touchDown ? nextPosition : position;
