@@ -38,8 +38,7 @@ public class AEHangarController : MonoBehaviour
 		HideLoadingWindow();
 		buyShipEffect.gameObject.SetActive(false);
 
-		int selectedShip = AEDataController.SharedInstance.SelectedShip;
-		ShowShip(selectedShip >= 0 && selectedShip < ships.Count ? selectedShip : 0);
+		ShowShip(AEDataController.SharedInstance.SelectedShip);
 		UpdatePlayerInfoPanel();
 
 		AESoundManager.Instance.PlayHangarMusic();
@@ -141,8 +140,7 @@ public class AEHangarController : MonoBehaviour
 		foreach (LevelBtnState levelBtn in levelBtns)
 		{
 			int level = levelBtn.Level;
-			AELevel levelData = System.Array.Find(dataController.Levels, s => s.id == level);
-			bool inPSystem = levelData != null && levelData.pSystem == pSystem;
+			bool inPSystem = System.Array.Find(dataController.Levels, s => s.id == level).pSystem == pSystem;
 
 			levelBtn.gameObject.SetActive(inPSystem);
 
@@ -157,7 +155,7 @@ public class AEHangarController : MonoBehaviour
 
 	private LevelBtnState.LevelState GetLevelState(AEPlayer player, int level)
 	{
-		AEPassedLevel passedLevel = (level >= 0 && level < player.passedLevels.Length) ? player.passedLevels[level] : null;
+		AEPassedLevel passedLevel = player.passedLevels[level];
 
 		if (passedLevel != null && passedLevel.levelId != -1)
 		{
@@ -179,14 +177,7 @@ public class AEHangarController : MonoBehaviour
 
 	public void LevelSelected(int level)
 	{
-		LevelBtnState levelBtn = levelBtns.Find(b => b.Level == level);
-
-		if (levelBtn == null)
-		{
-			return;
-		}
-
-		LevelBtnState.LevelState state = levelBtn.GetCurrentState();
+		LevelBtnState.LevelState state = levelBtns.Find(b => b.Level == level).GetCurrentState();
 		if (state != LevelBtnState.LevelState.AVAILABLE && state != LevelBtnState.LevelState.PASSED)
 		{
 			return;
@@ -249,9 +240,7 @@ public class AEHangarController : MonoBehaviour
 	{
 		PlanetarySystemBtn psBtn = planetarySystemBtns.Find(b => (int)b.CurPSystemType == pSystem);
 
-		// UNDEFINED means its progress was never computed, so it is not let through either.
-		if (psBtn == null || psBtn.CurPSBtnState == PlanetarySystemBtn.PSBtnState.UNAVAILABLE
-			|| psBtn.CurPSBtnState == PlanetarySystemBtn.PSBtnState.UNDEFINED)
+		if (psBtn.CurPSBtnState == PlanetarySystemBtn.PSBtnState.UNAVAILABLE)
 		{
 			return;
 		}

@@ -22,33 +22,16 @@ public class AEIAPManager
         return shipPurchasePrefix + shipId;
     }
 
-    /// <summary>
-    /// Store products carry the store's localized price; ships carry their gem price. Unknown ids
-    /// return null.
-    /// </summary>
+    // Store products carry the store's localized price; ships ("ship1") carry their gem price.
     public AEPurchase GetPurchase(string id)
     {
         if (id == gemsPackId || id == doublerId || id == adRemovalId)
         {
-            Product product = AppStore.GetProduct(id);
-            string lPrice = product != null ? product.localizedPriceString : string.Empty;
-
-            return new AEPurchase(id, id, false, 0f, lPrice);
+            return new AEPurchase(id, id, false, 0f, AppStore.GetProduct(id).localizedPriceString);
         }
 
-        int shipId;
-        if (id.StartsWith(shipPurchasePrefix) && int.TryParse(id.Substring(shipPurchasePrefix.Length), out shipId))
-        {
-            AEShip[] ships = AEDataController.SharedInstance.Ships;
-
-            if (shipId >= 0 && shipId < ships.Length)
-            {
-                return new AEPurchase(id, id, true, ships[shipId].price, string.Empty);
-            }
-        }
-
-        Debug.LogError("unknown purchase " + id);
-        return null;
+        int shipId = int.Parse(id.Substring(shipPurchasePrefix.Length));
+        return new AEPurchase(id, id, true, AEDataController.SharedInstance.Ships[shipId].price, string.Empty);
     }
 
     public void BuyShip(int shipId, Action<bool, string> callback)
