@@ -53,35 +53,35 @@ public class AEIAPManager
 
     public void BuyGems(Action<bool, string> callback)
     {
-        AppStore.Purchase(gemsPackId, (bool paid, string error) =>
+        Purchase(gemsPackId, () =>
         {
-            if (paid)
-            {
-                AEDataController.SharedInstance.AddGems(AEConfig.purGemsAmount);
-                AESoundManager.Instance.PlayIAPGemsSound();
-                callback(true, null);
-            }
-            else
-            {
-                Debug.Log("gems pack not purchased: " + error);
-                callback(false, GetLocalizedError("err_purchase"));
-            }
-        });
+            AEDataController.SharedInstance.AddGems(AEConfig.purGemsAmount);
+            AESoundManager.Instance.PlayIAPGemsSound();
+        }, callback);
     }
 
     public void BuyDoubler(Action<bool, string> callback)
     {
-        AppStore.Purchase(doublerId, (bool paid, string error) =>
+        Purchase(doublerId, () =>
+        {
+            AEDataController.SharedInstance.ActiveGemsDoubler();
+            AESoundManager.Instance.PlayIAPDoublerSound();
+        }, callback);
+    }
+
+    // A paid purchase is granted; an unpaid one answers the localized error.
+    private void Purchase(string productId, Action grant, Action<bool, string> callback)
+    {
+        AppStore.Purchase(productId, (bool paid, string error) =>
         {
             if (paid)
             {
-                AEDataController.SharedInstance.ActiveGemsDoubler();
-                AESoundManager.Instance.PlayIAPDoublerSound();
+                grant();
                 callback(true, null);
             }
             else
             {
-                Debug.Log("doubler not purchased: " + error);
+                Debug.Log(productId + " not purchased: " + error);
                 callback(false, GetLocalizedError("err_purchase"));
             }
         });
