@@ -48,8 +48,8 @@ public class PlanetarySystemBtn : MonoBehaviour
 			return;
 		}
 		
-		AELevel curLevel = dataController.Levels[dataController.Player.curLevel];
-		curBtnState = (curLevel.pSystem == (int)pSystemType) ? PSBtnState.AVAILABLE : PSBtnState.PASSED;
+		AELevel curLevel = dataController.Player.curLevel < dataController.Levels.Length ? dataController.Levels[dataController.Player.curLevel] : null;
+		curBtnState = (curLevel != null && curLevel.pSystem == (int)pSystemType) ? PSBtnState.AVAILABLE : PSBtnState.PASSED;
 
 	
 	}

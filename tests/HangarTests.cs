@@ -81,4 +81,14 @@ public class HangarTests
         Assert.StartsWith("Level0", shows[5]);
         Assert.Contains("Life: 100%", shows[5]);
     }
+
+    [Fact]
+    public void AfterTheLastLevelIsWonEverySystemIsPassedAndItsLevelsReplay()
+    {
+        string output = Start.Hangar(Systems + "show\ntap UpsilonBtn\nwait 1\ntap Level5Btn\nwait 5\nshow\n", Start.Saves(0, seenTutorial: true, allPassed: true));
+        string[] shows = output.Split("scene ");
+        Assert.Equal(3, shows[1].Split("Progress: 2/2").Length - 1);
+        Assert.Equal(3, shows[1].Split("State #00FF00").Length - 1);
+        Assert.StartsWith("Level5", shows[2]);
+    }
 }

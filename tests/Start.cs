@@ -33,12 +33,19 @@ static class Start
         return Directory.CreateTempSubdirectory("saves").FullName;
     }
 
-    /// <summary>A save folder holding a player with these gems, ships owned and tutorial state.</summary>
-    public static string Saves(int gems, bool allShips = false, bool seenTutorial = false)
+    /// <summary>A save folder holding a player with these gems, ships owned, tutorial state and, if asked, all six levels passed.</summary>
+    public static string Saves(int gems, bool allShips = false, bool seenTutorial = false, bool allPassed = false)
     {
         string dir = NewSaves();
         string owned = allShips ? "true,true,true" : "true,false,false";
-        string player = "{\"name\":\"pilot\",\"gems\":" + gems + ",\"ownedShips\":[" + owned + "],\"passedLevels\":[null,null,null,null,null,null]}";
+        string passed = "\"passedLevels\":[null,null,null,null,null,null]";
+        if (allPassed)
+        {
+            string[] levels = new string[6];
+            for (int i = 0; i < 6; i++) levels[i] = "{\"levelId\":" + i + ",\"pSystem\":" + i / 2 + "}";
+            passed = "\"curLevel\":6,\"passedLevels\":[" + string.Join(",", levels) + "]";
+        }
+        string player = "{\"name\":\"pilot\",\"gems\":" + gems + ",\"ownedShips\":[" + owned + "]," + passed + "}";
         string prefs = "{\"selectedShip\":0,\"hasSeenTutorial\":" + (seenTutorial ? "true" : "false") + ",\"musicOn\":true,\"soundOn\":true}";
         File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"),
             "{\"playerInfo\":" + System.Text.Json.JsonSerializer.Serialize(player) + ",\"playerPrefs\":" + System.Text.Json.JsonSerializer.Serialize(prefs) + "}");
