@@ -68,7 +68,7 @@ public class GameplayTests
         Assert.Contains("DefEnemiesTxt: 4", shows[1]);
         int score = Number(shows[1], "ScoreTxt");
         Assert.Contains("[Social] ReportScore " + score, output);
-        Assert.Contains("[Share] Share title=Aerius", output);
+        Assert.Contains("[Share] Share title=" + AEConfig.shareTitle, output);
         Assert.Contains(score + " points", output);
         Assert.StartsWith("Level1", shows[2]);
         Assert.Contains("Life: 100%", shows[2]);
