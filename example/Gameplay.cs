@@ -241,7 +241,7 @@ static class Prefabs
 
 static class Gameplay
 {
-    /// <summary>A level: waves of enemies and gems in the ship's lane, an obstacle, then the finish line.</summary>
+    /// <summary>A level: waves of enemies and gems in the ship's lane, an obstacle with a gem beside the lane, then the finish line.</summary>
     public static void Build(int level)
     {
         GameObject cam = Tagged(Go("Main Camera", null, typeof(AudioListener)), "MainCamera");
@@ -278,6 +278,8 @@ static class Gameplay
         Transform wave2 = Wave("Wave2", entities, -500f);
         Enemy("Obstacle", wave2, 0f, AEEnemy.EnemyType.ENEMY_09, null, 100000).transform.localScale = new Vector3(4f, 4f, 2f);
         Set(wave2.Find("Obstacle").GetComponent<AEEnemy>(), "damage", 100000);
+        Gem("OffLaneGem", wave2, -10f);
+        wave2.Find("OffLaneGem").localPosition = new Vector3(-10f, 0.5f, -30f);
 
         GameObject finish = Tagged(Go("FinishLine", entities), "FinishLine");
         finish.transform.localPosition = new Vector3(-600f, 0f, 0f);

@@ -80,6 +80,7 @@ public class AEBulletFireController : MonoBehaviour
 
                 //other laser
                 Vector3 newPosition = this.transform.position;
+                newPosition.x += offsetX;
                 // With the double gun the two lasers sit 1.5 units to either side of the ship on
                 // z, for 3 units of spread.
                 newPosition.z += 1.5f;

@@ -106,11 +106,16 @@ public class AEDataController
         }
 
 
-        // A save made with fewer ships is grown to the current count, and the new entries are
-        // false.
+        // A save made with fewer ships or levels is grown to the current counts, and the new
+        // entries are false or empty.
         if (ships.Length > player.ownedShips.Length)
         {
             Array.Resize(ref player.ownedShips, ships.Length);
+        }
+
+        if (levels.Length > player.passedLevels.Length)
+        {
+            Array.Resize(ref player.passedLevels, levels.Length);
         }
 
         // Unblocked ships are always owned, whatever the save says.

@@ -93,6 +93,7 @@ public class AEEnemyBlockHandler : MonoBehaviour
     {
         curBlockState = BlockState.WAITING_SHOWUP;
         gameObject.SetActive(true);
+        DeactivateChildren();
         ResetEnemies();
         ResetPlayableDirector();
     }

@@ -23,6 +23,11 @@ public class AEEnemyBullet : MonoBehaviour
 
     void Update()
     {
+        if (movementType == AEEnemy.FireType.FOLLOW_TARGET)
+        {
+            SetMovementType(movementType);
+        }
+
         transform.position += direction * Time.deltaTime * speed;
     }
 
@@ -41,6 +46,7 @@ public class AEEnemyBullet : MonoBehaviour
                 break;
             
             case AEEnemy.FireType.TARGET:
+            case AEEnemy.FireType.FOLLOW_TARGET:
                 direction = ComputeDirection();
                 transform.rotation = ComputeRotation(direction);
                 break;

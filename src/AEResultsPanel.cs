@@ -72,7 +72,7 @@ public class AEResultsPanel : UIPanel
 		HideRows();
 		gemsTxt.color = Color.white;
 
-		totalGems = playerHasDoubler ? gems * 2 : 1;
+		totalGems = playerHasDoubler ? gems * 2 : gems;
 
 		gemsTxt.text = gems.ToString();
 		defEnTxt.text = defEnemies.ToString();

@@ -180,8 +180,6 @@ public class AEShipController : MonoBehaviour {
         // Convert position first
         Vector2 screenPos = Input.mousePosition;
 
-        touchPos.x = screenPos.x;
-
         if (Input.touchCount > 1)
         {
             Vector2 t1 = Input.GetTouch(0).position;
@@ -191,11 +189,13 @@ public class AEShipController : MonoBehaviour {
             else { screenPos = t2; }
         }
 
+        touchPos.x = screenPos.x;
+
         // Check mouse press at first...
         if(Input.GetMouseButtonDown(0) && (touchPos.x < Screen.width*0.5f))
         {
             isDragging = true;
-            lastPosition = Input.mousePosition;
+            lastPosition = screenPos;
             touchIncY = 0f;
         }else if(Input.GetMouseButtonUp(0))
         {

@@ -40,8 +40,8 @@ public class AEUtilities
     public bool IsLowResDevice(){
         Debug.Log("Screen.width : " + Screen.width + " Screen.height" + Screen.height);
 
-        // True only when the screen is wider than 1500 pixels.
-        if(Screen.width > 1500){
+        // True only when the screen is at most 1500 pixels wide.
+        if(Screen.width <= 1500){
             return true;
         }else{
             return false;

@@ -26,6 +26,7 @@ public class LoadingScreenManager : MonoBehaviour
 	private AsyncOperation operation;
 	private Scene currentScene;
 	private static bool isFirstTime = true;
+	private static bool gameResourcesReady = false;
 
 	public static int sceneToLoad = -1;      
 	private static int loadingSceneIndex = 1; 
@@ -63,7 +64,8 @@ public class LoadingScreenManager : MonoBehaviour
         
 		ShowLoadingVisuals();
 		Invoke("FadeIn", 0.5f);
-		// Loading starts one second after the fade-in begins.
+		// Loading starts one second after the fade-in begins, or later while the game services
+		// are not ready yet.
 		Invoke("InitLoading", 0.5f + secondsWaitToLoad);
 	}
     
@@ -85,11 +87,19 @@ public class LoadingScreenManager : MonoBehaviour
 		{
 			yield return null;
 		}
+
+		gameResourcesReady = true;
 	}
 
 	private IEnumerator LoadAsync(int levelNum)
 	{
 		yield return null;
+
+		// On the first run the next scene waits until the game services are ready.
+		while (!gameResourcesReady)
+		{
+			yield return null;
+		}
 
 		StartOperation(levelNum);
 

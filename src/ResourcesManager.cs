@@ -28,9 +28,9 @@ public class ResourcesManager {
 
 		spriteAtlases = new Dictionary<SpriteAtlasId, SpriteAtlas> ();
 		// Paths are relative to a Resources folder, for example "HD/HangarUI".
-		LoadSpriteAtlas (SpriteAtlasId.HangarUI, (isLRD ? "HD" : "SD") + "/HangarUI");
-		LoadSpriteAtlas (SpriteAtlasId.GameplayUI, (isLRD ? "HD" : "SD") + "/GameplayUI");
-		LoadSpriteAtlas (SpriteAtlasId.OverlayUI, (isLRD ? "HD" : "SD") + "/OverlayUI");
+		LoadSpriteAtlas (SpriteAtlasId.HangarUI, (isLRD ? "SD" : "HD") + "/HangarUI");
+		LoadSpriteAtlas (SpriteAtlasId.GameplayUI, (isLRD ? "SD" : "HD") + "/GameplayUI");
+		LoadSpriteAtlas (SpriteAtlasId.OverlayUI, (isLRD ? "SD" : "HD") + "/OverlayUI");
 
 		isReady = true;
 	}

@@ -78,6 +78,10 @@ public class GameplayTests
         Assert.Contains("[Level0Btn] #00FF00", hangar);
         Assert.Contains("[Level1Btn] #0FFFFF", hangar);
         Assert.Contains("PlayerScore: " + score, hangar);
+
+        string older = Start.Hangar("tap PlayBtn\nwait 1\ntap UpsilonBtn\nwait 1\ntap Level4Btn\nwait 6\ntap TutorialOkBtn\nwait 23.5\npress D\nwait 12\nshow\n",
+            Start.Saves(0, allPassed: true, levels: 4));
+        Assert.Contains("Title: VICTORY", Start.LastShow(older));
     }
 
     [Fact]

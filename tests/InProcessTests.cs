@@ -25,6 +25,15 @@ public class InProcessTests
         return output.ToString();
     }
 
+    /// <summary>From the start into the player's current level, past the tutorial, then the given commands.</summary>
+    static string PlayLevel(string then)
+    {
+        Play("wait 7\n");
+        int level = AEDataController.SharedInstance.Player.curLevel;
+        string system = new[] { "Solar", "Psr", "Upsilon" }[level / 2];
+        return Play("wait 7\ntap PlayBtn\nwait 1\ntap " + system + "Btn\nwait 1\ntap Level" + level + "Btn\nwait 6\ntap TutorialOkBtn\nwait 1\n" + then);
+    }
+
     [Fact]
     public void APaidStoreGrantsTheGemsPackAndTheDoubler()
     {
@@ -89,10 +98,8 @@ public class InProcessTests
         Assert.Equal(16, UnityEngine.Object.FindObjectOfType<GridEffect>().transform.childCount);
         Assert.Contains("PlayBtnLabel: PLAY", Play("wait 7\nshow\n"));
 
-        int level = AEDataController.SharedInstance.Player.curLevel;
-        string system = new[] { "Solar", "Psr", "Upsilon" }[level / 2];
-        string game = Play("wait 7\ntap PlayBtn\nwait 1\ntap " + system + "Btn\nwait 1\ntap Level" + level + "Btn\nwait 6\ntap TutorialOkBtn\nwait 1\ntap SecWeaponBtn\nwait 1\n");
-        Assert.Contains("SetCurrentScreen Level_" + level, game);
+        string game = PlayLevel("tap SecWeaponBtn\nwait 1\n");
+        Assert.Contains("SetCurrentScreen Level_" + AEDataController.SharedInstance.Player.curLevel, game);
         Assert.NotEqual(Vector2.zero, UnityEngine.Object.FindObjectOfType<AEAnimatedUVTexture>().GetComponent<LineRenderer>().material.GetTextureOffset("_MainTex"));
         Assert.Equal(20, Engine.Roots().First(g => g.name == "ObjectPoolItems").GetComponentsInChildren<AEBullet>(true).Length);
         GameObject fps = Engine.Roots().First(g => g.name == "FPSDisplay");
@@ -100,5 +107,35 @@ public class InProcessTests
         fps.SetActive(true);
         Engine.Step(1f / 60f);
         Assert.Contains(GUI.Labels, l => l.Contains(" fps) || Time: "));
+    }
+
+    [Fact]
+    public void AnEnemyBulletThatFollowsTheTargetTurnsAfterTheShip()
+    {
+        PlayLevel("");
+        AEGameplayController game = UnityEngine.Object.FindObjectOfType<AEGameplayController>();
+        Vector3 start = game.Player.transform.position;
+        AEEnemyBullet bullet = new GameObject("FollowingBullet").AddComponent<AEEnemyBullet>();
+        bullet.transform.position = start + new Vector3(-100f, 0f, 0f);
+        bullet.GameplayController = game;
+        bullet.SetMovementType(AEEnemy.FireType.FOLLOW_TARGET);
+        game.Player.transform.position = start + new Vector3(0f, 0f, 5f);
+        for (int i = 0; i < 30; i++) Engine.Step(1f / 60f);
+        Assert.True(bullet.transform.position.x > start.x - 100f);
+        Assert.True(bullet.transform.position.z > start.z);
+    }
+
+    [Fact]
+    public void PlayAgainHidesTheLiveWavesUntilTheyShowUpAgain()
+    {
+        PlayLevel("wait 27\ntap PlayAgainBtn\nwait 0.5\n");
+        Transform entities = Engine.Roots().First(g => g.name == "Entities").transform;
+        Assert.False(entities.Find("Wave2/OffLaneGem").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AScreenWiderThan1500PixelsIsNotLowResolution()
+    {
+        Assert.False(AEUtilities.SharedInstance.IsLowResDevice());
     }
 }

@@ -33,18 +33,15 @@ static class Start
         return Directory.CreateTempSubdirectory("saves").FullName;
     }
 
-    /// <summary>A save folder holding a player with these gems, ships owned, tutorial state and, if asked, all six levels passed.</summary>
-    public static string Saves(int gems, bool allShips = false, bool seenTutorial = false, bool allPassed = false)
+    /// <summary>A save folder holding a player with these gems, ships owned, tutorial state, slots for this many levels
+    /// (fewer for a save made before levels were added) and, if asked, all of them passed.</summary>
+    public static string Saves(int gems, bool allShips = false, bool seenTutorial = false, bool allPassed = false, int levels = 6)
     {
         string dir = NewSaves();
         string owned = allShips ? "true,true,true" : "true,false,false";
-        string passed = "\"passedLevels\":[null,null,null,null,null,null]";
-        if (allPassed)
-        {
-            string[] levels = new string[6];
-            for (int i = 0; i < 6; i++) levels[i] = "{\"levelId\":" + i + ",\"pSystem\":" + i / 2 + "}";
-            passed = "\"curLevel\":6,\"passedLevels\":[" + string.Join(",", levels) + "]";
-        }
+        string[] slots = new string[levels];
+        for (int i = 0; i < levels; i++) slots[i] = allPassed ? "{\"levelId\":" + i + ",\"pSystem\":" + i / 2 + "}" : "null";
+        string passed = (allPassed ? "\"curLevel\":" + levels + "," : "") + "\"passedLevels\":[" + string.Join(",", slots) + "]";
         string player = "{\"name\":\"pilot\",\"gems\":" + gems + ",\"ownedShips\":[" + owned + "]," + passed + "}";
         string prefs = "{\"selectedShip\":0,\"hasSeenTutorial\":" + (seenTutorial ? "true" : "false") + ",\"musicOn\":true,\"soundOn\":true}";
         File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"),
