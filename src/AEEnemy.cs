@@ -158,7 +158,7 @@ public class AEEnemy : MonoBehaviour
 
 			if (partController) {
 				Vector3 psPos = bulletPosZ != 0 ?
-                    new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, (float) bulletPosZ) :
+                    new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, bulletPosZ) :
                     gameObject.transform.position;
                 
 				particlesGO.SetActive(true);

@@ -140,24 +140,24 @@ public class AEGameplayController : MonoBehaviour {
         GameObject canvasCtn = new GameObject("canvasCtn");
         
         //Input canvas
-        GameObject inputCnvGO = (GameObject)Instantiate(inputCanvasRef);
+        GameObject inputCnvGO = Instantiate(inputCanvasRef);
         inputCnv = inputCnvGO.GetComponent<AEInputCanvas>();
         inputCnv.SetGameplayController(this);
         
         //Info canvas
-        GameObject infoCnvGO = (GameObject)Instantiate(infoCanvasRef);
+        GameObject infoCnvGO = Instantiate(infoCanvasRef);
         
         //Overlay canvas
-        GameObject overlayCnvGO = (GameObject)Instantiate(overlayCanvasRef);
+        GameObject overlayCnvGO = Instantiate(overlayCanvasRef);
         overlayCnv = overlayCnvGO.GetComponent<AEOverlayCanvas>();
         
         //GUI canvas
-        GameObject guiCnvGO = (GameObject)Instantiate(GUICanvasRef);
+        GameObject guiCnvGO = Instantiate(GUICanvasRef);
         guiCanvas = guiCnvGO.GetComponent<AEGUICanvas>();
         guiCanvas.SetGameplayController(this);
 
         //Fade canvas
-        GameObject fadeCnvGO = (GameObject)Instantiate(fadeCanvasRef);
+        GameObject fadeCnvGO = Instantiate(fadeCanvasRef);
         fadeCnv = fadeCnvGO.GetComponent<AEFadeOverlayCanvas>();
 
         inputCnvGO.transform.parent = canvasCtn.transform;
@@ -172,7 +172,7 @@ public class AEGameplayController : MonoBehaviour {
         pathBases = new List<GameObject>();
 
         for(int i = 0; i < numPathBases; i++) {
-            GameObject basePath = (GameObject)Instantiate(basePathPF);
+            GameObject basePath = Instantiate(basePathPF);
             basePath.transform.parent = baseContainer.transform;
 
             pathBases.Add(basePath);

@@ -109,7 +109,7 @@ public class AEMissiles : AESecondWeapon
     private void FireProjectiles()
     {
         for(int i = 0; i < colliders.Count; i++) {
-            float delta = gameplayController.LevelSpeed * (0.4f + ((float) i * 0.1f));
+            float delta = gameplayController.LevelSpeed * (0.4f + i * 0.1f);
             int idMissile = i;
             Vector3 finalPos = new Vector3(colliders[i].transform.position.x + delta, colliders[i].transform.position.y,
                 colliders[i].transform.position.z);

@@ -37,7 +37,7 @@ public class AEObjectPoolerController : MonoBehaviour {
     }
 
     private GameObject InstantiatePObj(ObjectPoolItem item) {
-        GameObject obj = (GameObject)Instantiate(item.objectToPool);
+        GameObject obj = Instantiate(item.objectToPool);
         obj.SetActive(false);
         obj.transform.parent = container.transform;
 

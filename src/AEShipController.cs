@@ -358,7 +358,7 @@ public class AEShipController : MonoBehaviour {
 
     private int GetLifePercentage()
     {
-        return (int)((double)remainingLife / (double)shipProp.life * 100d);
+        return (int)((double)remainingLife / shipProp.life * 100d);
     }
     #endregion
 

@@ -52,7 +52,7 @@ public class GridEffect : MonoBehaviour
 	{
 		for(int i=0; i < HOR_PARTICLES; i++)
 		{
-			GameObject p = Instantiate(gParticle, gParticle.transform.position, gParticle.transform.rotation, gParticle.transform.parent) as GameObject;
+			GameObject p = Instantiate(gParticle, gParticle.transform.position, gParticle.transform.rotation, gParticle.transform.parent);
 			p.GetComponent<RectTransform>().anchoredPosition = new Vector3(i * (int)(gridSize.x/(HOR_PARTICLES-1)), (i % 2 == 0) ? 0f : gridSize.y, 1f);
 			GridParticle gp;
 			gp.particle = p;
@@ -62,7 +62,7 @@ public class GridEffect : MonoBehaviour
 
 		for(int i=0; i < VER_PARTICLES; i++)
 		{
-			GameObject p = Instantiate(gParticle, gParticle.transform.position, gParticle.transform.rotation, gParticle.transform.parent) as GameObject;
+			GameObject p = Instantiate(gParticle, gParticle.transform.position, gParticle.transform.rotation, gParticle.transform.parent);
 			p.GetComponent<RectTransform>().anchoredPosition = new Vector3((i % 2 == 0) ? 0f : gridSize.x, i * (int)(gridSize.y/(VER_PARTICLES-1)), 1f);
 			GridParticle gp;
 			gp.particle = p;
