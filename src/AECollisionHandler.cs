@@ -63,8 +63,8 @@ public class AECollisionHandler : MonoBehaviour
             {
                 // Only ENEMY_13 receives the bullet's z position, truncated to int. Every other
                 // enemy gets 0.
-                int dm = enemy.GetEnemyType() == AEEnemy.EnemyType.ENEMY_13 ? (int)bullet.transform.position.z : 0;
-                enemy.OnBulletCollision(player.shipProp.damage, dm);
+                int bulletPosZ = enemy.GetEnemyType() == AEEnemy.EnemyType.ENEMY_13 ? (int)bullet.transform.position.z : 0;
+                enemy.OnBulletCollision(player.shipProp.damage, bulletPosZ);
                 bullet.OnCollision();
             }
         }

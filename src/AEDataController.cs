@@ -247,16 +247,16 @@ public class AEDataController
         SavePlayerProgress();
     }
 
-    public void SetSoundEnabled(bool m)
+    public void SetSoundEnabled(bool s)
     {
-        userPrefs.soundOn = m;
+        userPrefs.soundOn = s;
         SavePlayerPrefs();
         UpdateSoundSettings();
     }
 
-    public void SetMusicEnabled(bool s)
+    public void SetMusicEnabled(bool m)
     {
-        userPrefs.musicOn = s;
+        userPrefs.musicOn = m;
         SavePlayerPrefs();
         UpdateMusicSettings();
     }
@@ -366,7 +366,7 @@ public class AEDataController
 
 
 
-    /* APHIS AND SERVICES CALLS */
+    /* APIS AND SERVICES CALLS */
     public void UpdateUserInfo(string name)
     {
         player.name = name;

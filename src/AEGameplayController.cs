@@ -401,11 +401,11 @@ public class AEGameplayController : MonoBehaviour {
     }
 
     public void PlayNextLevel() {
-        int gb = AEGameConfiguration.Planet;
-        gb++;
-        AEGameConfiguration.Planet = gb;
+        int nextLevel = AEGameConfiguration.Planet;
+        nextLevel++;
+        AEGameConfiguration.Planet = nextLevel;
 
-        AEUtilities.SharedInstance.LoadGameplayScene(gb);
+        AEUtilities.SharedInstance.LoadGameplayScene(nextLevel);
     }
     
     public float LevelSpeed {

@@ -81,7 +81,7 @@ public class AEInputCanvas : MonoBehaviour
             return;
         }
 
-        gameplayController.Player.TryFireSeconWeapon();
+        gameplayController.Player.TryFireSecondWeapon();
     }
 
     public void OnTutorialBtnClick()

@@ -621,7 +621,7 @@ public class AEShipController : MonoBehaviour {
         goSecondWeapon.transform.parent = goHelper.transform;
     }
 
-    public void TryFireSeconWeapon()
+    public void TryFireSecondWeapon()
     {
         if (!secondWeapon.isActiveAndEnabled && gameplayController.GetCurrentGameState() == AEGameplayController.GameState.PLAYING && secondWeapon.NumShots == 0)
         {
@@ -637,7 +637,7 @@ public class AEShipController : MonoBehaviour {
     }
     #endregion
 
-    #region FessbackEffects
+    #region FeedbackEffects
     private void RunWhiteEffect()
     {
         AEUtilities.SharedInstance.SetWhiteEffectActive(gameObject, true, _propBlock);

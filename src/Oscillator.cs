@@ -18,10 +18,10 @@ public class Oscillator : MonoBehaviour {
 
 	void Update() {
 		float cycles = Time.time / risingPeriod;
-		float meniscus = Mathf.Sin(cycles * tau);
+		float sine = Mathf.Sin(cycles * tau);
 		// This maps the sine from -1..1 to 0..1, so the object rises up to risingFactor above its
 		// start, and a sine of 0 gives 0.5.
-		float offset = (meniscus / 2f + 0.5f) * risingFactor;
+		float offset = (sine / 2f + 0.5f) * risingFactor;
 		Vector3 offsetVect = new Vector3(
 			                     initPos.x,
 			                     initPos.y + offset,
