@@ -214,11 +214,11 @@ public class AEGameplayController : MonoBehaviour {
                 remainingDistanceToSwapBases = baseSizeLength / 2;
 
                 pathBases[nextBaseToSwap].transform.position = new Vector3(
-                    pathBases[nextBaseToSwap].transform.position.x - (4 * baseSizeLength), //put it back 4 times its size
+                    pathBases[nextBaseToSwap].transform.position.x - (numPathBases * baseSizeLength), //put it back numPathBases times its size
                     pathBases[nextBaseToSwap].transform.position.y,
                     pathBases[nextBaseToSwap].transform.position.z);
 
-                nextBaseToSwap = ++nextBaseToSwap % 4;
+                nextBaseToSwap = ++nextBaseToSwap % numPathBases;
             }
     }
 
