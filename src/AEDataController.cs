@@ -303,9 +303,7 @@ public class AEDataController
     /* LEVELS */
     public AELevel[] GetLevelsFromPS(int pls)
     {
-        AELevel[] plLevels = Array.FindAll(levels, s => s.pSystem.Equals(pls));
-
-        return plLevels;
+        return Array.FindAll(levels, s => s.pSystem.Equals(pls));
     }
 
     public bool IsPlanetarySystemAvailable(int pls)

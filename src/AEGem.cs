@@ -29,11 +29,9 @@ public class AEGem : MonoBehaviour
 			AEParticleSystemController partController = particlesGO.GetComponent<AEParticleSystemController>();
 
 			if (partController) {
-				Vector3 psPos = gameObject.transform.position;
-	
 				particlesGO.SetActive(true);
 				particlesGO.transform.parent = gameObject.transform.parent;
-				particlesGO.transform.position = psPos;
+				particlesGO.transform.position = gameObject.transform.position;
 				partController.PlayPSystems();
 			}
 		}

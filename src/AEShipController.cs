@@ -551,8 +551,7 @@ public class AEShipController : MonoBehaviour {
     #region Engine
     private GameObject GetEnginePSystemsContainer()
     {
-        GameObject ctn = this.gameObject.transform.Find("EnginePS").gameObject;
-        return ctn;
+        return this.gameObject.transform.Find("EnginePS").gameObject;
     }
 
     public void SetEnginePSActive(bool mode)
@@ -629,9 +628,7 @@ public class AEShipController : MonoBehaviour {
             {
                 gameplayController.ShakeCamera(0.5f, secondWeapon.Duration);
             }
-            System.Action empty = () => { };
-
-            secondWeapon.Fire(empty);
+            secondWeapon.Fire(() => { });
             gameplayController.InputCnv.RunSecWeaponBtnAnimation();
         }
     }

@@ -53,7 +53,6 @@ public class ShopPanel : UIPanel {
 		
 	private void ShowPurchaseDialog(string purchaseId) {
 		AEIAPManager iapManager = AEService.SharedInstance.IAPManager;
-		PurchaseDialog purchaseDialog = hangarController.PurchaseDialog;
 		hangarController.PurchaseDialog.UpdateDialog (iapManager.GetPurchase(purchaseId), -1, true);
 		hangarController.PurchaseDialog.Show(null);
 	}
