@@ -55,7 +55,7 @@ static class Start
         return output.Substring(output.LastIndexOf("scene "));
     }
 
-    /// <summary>From the start to the hangar (boot job), then the given commands.</summary>
+    /// <summary>From the start through the boot to the hangar, then the given commands.</summary>
     public static string Hangar(string commands, string saves = null, string lang = null, string platform = null)
     {
         return Run("wait 7\n" + commands, saves, lang, platform);
